@@ -39,6 +39,7 @@ public class AdmobBannerManager : MonoBehaviour
 
         // Created in Start so the unit id that CreateBannerManager assigned is already set.
         m_bannerView = new BannerView(m_adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
+        RegisterBannerHandlers();
 
         RequestBanner();
         ShowBannerAd(m_showAfterInit);

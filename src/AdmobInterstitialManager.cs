@@ -32,6 +32,7 @@ public class AdmobInterstitialManager : MonoBehaviour
     private void Start()
     {
         m_interstitial = new InterstitialAd(m_adUnitId);
+        RegisterBannerHandlers();
         RequestInterstitial();
     }
 

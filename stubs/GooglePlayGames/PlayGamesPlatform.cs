@@ -1,0 +1,220 @@
+// Stand-in for the Google Play Games plug-in, not the plug-in: one device's account signs in, and
+// the game's achievements and leaderboards are held here as the Play Console would hold them. The
+// host names the account (none by default) and registers the achievements and boards; the
+// leaderboard and achievement screens are printed to the log.
+using System;
+using System.Collections.Generic;
+using GooglePlayGames.BasicApi;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+    public class PlayGamesPlatform : ISocialPlatform
+    {
+        public static bool DebugLogEnabled;
+
+        /// <summary>
+        /// The account signed in on this device, or null when there is none.
+        /// </summary>
+        public static string DeviceAccount;
+
+        private static PlayGamesPlatform s_instance;
+
+        private readonly PlayGamesLocalUser m_localUser = new PlayGamesLocalUser();
+        private readonly Dictionary<string, Achievement> m_achievements = new Dictionary<string, Achievement>();
+        private readonly Dictionary<string, long> m_leaderboards = new Dictionary<string, long>();
+
+        public static PlayGamesPlatform Instance
+        {
+            get
+            {
+                if (s_instance == null)
+                {
+                    s_instance = new PlayGamesPlatform();
+                }
+                return s_instance;
+            }
+        }
+
+        /// <summary>
+        /// A new console with nothing registered and nobody signed in.
+        /// </summary>
+        public static void Reset(string deviceAccount)
+        {
+            DeviceAccount = deviceAccount;
+            s_instance = null;
+        }
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+        {
+            Log("initialized");
+        }
+
+        public static PlayGamesPlatform Activate()
+        {
+            Social.Active = Instance;
+            return Instance;
+        }
+
+        public ILocalUser localUser
+        {
+            get { return m_localUser; }
+        }
+
+        public void AddAchievement(string id, int totalSteps, bool revealed)
+        {
+            m_achievements[id] = new Achievement { Id = id, TotalSteps = totalSteps, IsRevealed = revealed };
+        }
+
+        public void AddLeaderboard(string id)
+        {
+            m_leaderboards[id] = 0;
+        }
+
+        public void Authenticate(Action<bool> callback, bool silent)
+        {
+            m_localUser.m_userName = DeviceAccount;
+            Log(DeviceAccount == null ? "no account on this device, sign-in failed" : "signed in as " + DeviceAccount);
+            callback(DeviceAccount != null);
+        }
+
+        public void SignOut()
+        {
+            m_localUser.m_userName = null;
+        }
+
+        public void ShowLeaderboardUI()
+        {
+            foreach (KeyValuePair<string, long> board in m_leaderboards)
+            {
+                Debug.Log("Leaderboard " + board.Key + ": " + m_localUser.userName + " " + board.Value);
+            }
+        }
+
+        public void ShowAchievementsUI()
+        {
+            foreach (Achievement achievement in m_achievements.Values)
+            {
+                Debug.Log("Achievement " + achievement.Id + ": " + (achievement.IsRevealed ? "" : "hidden, ")
+                    + (achievement.IsUnlocked ? "unlocked" : achievement.CurrentSteps + "/" + achievement.TotalSteps));
+            }
+        }
+
+        /// <summary>
+        /// Keeps the best score per board.
+        /// </summary>
+        public void ReportScore(long score, string board, Action<bool> callback)
+        {
+            bool known = m_leaderboards.ContainsKey(board);
+            if (known)
+            {
+                m_leaderboards[board] = Math.Max(m_leaderboards[board], score);
+            }
+            Call(callback, known);
+        }
+
+        public void IncrementAchievement(string id, int steps, Action<bool> callback)
+        {
+            Achievement achievement = GetAchievement(id);
+            if (achievement != null)
+            {
+                achievement.CurrentSteps = Math.Min(achievement.CurrentSteps + steps, achievement.TotalSteps);
+                achievement.IsUnlocked |= achievement.CurrentSteps == achievement.TotalSteps;
+            }
+            Call(callback, achievement != null);
+        }
+
+        /// <summary>
+        /// 100 or more unlocks; less sets the steps to that share of the total.
+        /// </summary>
+        public void ReportProgress(string id, double progress, Action<bool> callback)
+        {
+            Achievement achievement = GetAchievement(id);
+            if (achievement != null)
+            {
+                achievement.CurrentSteps = Math.Max(achievement.CurrentSteps, (int)(Math.Min(progress, 100.0) / 100.0 * achievement.TotalSteps));
+                achievement.IsUnlocked |= progress >= 100.0;
+            }
+            Call(callback, achievement != null);
+        }
+
+        public void UnlockAchievement(string id, Action<bool> callback)
+        {
+            ReportProgress(id, 100.0, callback);
+        }
+
+        public void RevealAchievement(string id, Action<bool> callback)
+        {
+            Achievement achievement = GetAchievement(id);
+            if (achievement != null)
+            {
+                achievement.IsRevealed = true;
+            }
+            Call(callback, achievement != null);
+        }
+
+        /// <summary>
+        /// Null for an id the console does not hold.
+        /// </summary>
+        public Achievement GetAchievement(string id)
+        {
+            Achievement achievement;
+            return m_achievements.TryGetValue(id, out achievement) ? achievement : null;
+        }
+
+        private static void Call(Action<bool> callback, bool success)
+        {
+            if (callback != null)
+            {
+                callback(success);
+            }
+        }
+
+        private static void Log(string message)
+        {
+            if (DebugLogEnabled)
+            {
+                Debug.Log("Play Games: " + message);
+            }
+        }
+    }
+
+    public class PlayGamesLocalUser : ILocalUser
+    {
+        internal string m_userName;
+
+        public bool authenticated
+        {
+            get { return m_userName != null; }
+        }
+
+        public string userName
+        {
+            get { return m_userName; }
+        }
+    }
+}
+
+namespace GooglePlayGames.BasicApi
+{
+    public class PlayGamesClientConfiguration
+    {
+        public class Builder
+        {
+            public PlayGamesClientConfiguration Build()
+            {
+                return new PlayGamesClientConfiguration();
+            }
+        }
+    }
+
+    public class Achievement
+    {
+        public string Id { get; set; }
+        public int CurrentSteps { get; set; }
+        public int TotalSteps { get; set; }
+        public bool IsRevealed { get; set; }
+        public bool IsUnlocked { get; set; }
+    }
+}
