@@ -73,24 +73,19 @@ namespace GoogleMobileAds.Api
     }
 
     /// <summary>
-    /// Shown once per load; the viewer closes it a moment after it opens.
+    /// What the full-screen ads share: loaded once per load, used up when shown, closed by the
+    /// viewer a moment after it opens.
     /// </summary>
-    public class InterstitialAd
+    public abstract class FullScreenAd
     {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        private readonly string m_adUnitId;
         private bool m_loaded;
 
-        public InterstitialAd(string adUnitId)
-        {
-            m_adUnitId = adUnitId;
-        }
-
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             AdNetwork.Load(
                 () => { m_loaded = true; if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); },
@@ -102,51 +97,71 @@ namespace GoogleMobileAds.Api
             return m_loaded;
         }
 
-        public void Show()
+        /// <summary>
+        /// Opens a loaded ad and uses it up; with none loaded nothing happens and it says false. On
+        /// a later frame whileOpen runs and the viewer closes the ad.
+        /// </summary>
+        protected bool Open(string ad, Action whileOpen)
         {
             if (!m_loaded)
             {
-                return;
+                return false;
             }
             m_loaded = false;
-            Debug.Log("Ad: interstitial " + m_adUnitId + " shown");
+            Debug.Log("Ad: " + ad + " shown");
             if (OnAdOpening != null)
             {
                 OnAdOpening(this, EventArgs.Empty);
             }
             AdNetwork.Later(() =>
             {
-                Debug.Log("Ad: interstitial " + m_adUnitId + " closed by the viewer");
+                whileOpen();
+                Debug.Log("Ad: " + ad + " closed by the viewer");
                 if (OnAdClosed != null)
                 {
                     OnAdClosed(this, EventArgs.Empty);
                 }
             });
+            return true;
+        }
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
+        private readonly string m_adUnitId;
+
+        public InterstitialAd(string adUnitId)
+        {
+            m_adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Load();
+        }
+
+        public void Show()
+        {
+            Open("interstitial " + m_adUnitId, () => { });
         }
 
         public void Destroy()
         {
-            m_loaded = false;
+            Debug.Log("Ad: interstitial " + m_adUnitId + " released");
         }
     }
 
     /// <summary>
-    /// One shared video; a shown video is used up. It pays AdNetwork's reward, or closes unpaid
-    /// when that amount is 0.
+    /// One shared video. It pays AdNetwork's reward before it closes, or closes unpaid when that
+    /// amount is 0.
     /// </summary>
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : FullScreenAd
     {
         internal static RewardBasedVideoAd s_instance;
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
-
-        private bool m_loaded;
 
         public static RewardBasedVideoAd Instance
         {
@@ -162,44 +177,22 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            AdNetwork.Load(
-                () => { m_loaded = true; if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); },
-                args => { if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, args); });
-        }
-
-        public bool IsLoaded()
-        {
-            return m_loaded;
+            Load();
         }
 
         public void Show()
         {
-            if (!m_loaded)
-            {
-                return;
-            }
-            m_loaded = false;
-            Debug.Log("Ad: reward video shown");
-            if (OnAdOpening != null)
-            {
-                OnAdOpening(this, EventArgs.Empty);
-            }
-            if (OnAdStarted != null)
-            {
-                OnAdStarted(this, EventArgs.Empty);
-            }
-            AdNetwork.Later(() =>
+            bool opened = Open("reward video", () =>
             {
                 if (AdNetwork.RewardAmount > 0 && OnAdRewarded != null)
                 {
                     OnAdRewarded(this, new Reward { Type = AdNetwork.RewardType, Amount = AdNetwork.RewardAmount });
                 }
-                Debug.Log("Ad: reward video closed by the viewer");
-                if (OnAdClosed != null)
-                {
-                    OnAdClosed(this, EventArgs.Empty);
-                }
             });
+            if (opened && OnAdStarted != null)
+            {
+                OnAdStarted(this, EventArgs.Empty);
+            }
         }
     }
 }

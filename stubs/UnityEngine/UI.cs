@@ -23,11 +23,21 @@ namespace UnityEngine.Events
             m_listeners.Clear();
         }
 
+        /// <summary>
+        /// A listener that throws is logged, as a script's exception is, and the next one runs.
+        /// </summary>
         public void Invoke()
         {
             foreach (UnityAction listener in m_listeners.ToArray())
             {
-                listener();
+                try
+                {
+                    listener();
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
     }
