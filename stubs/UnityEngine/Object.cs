@@ -50,16 +50,6 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Engine.Clone(original, null, Quaternion.identity);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Engine.Clone(original, position, rotation);
@@ -115,10 +105,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -297,21 +283,9 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        private bool m_enabled = true;
-
-        public bool enabled
-        {
-            get { return m_enabled; }
-            set
-            {
-                m_enabled = value;
-                Engine.Sync(this);
-            }
-        }
-
         public bool isActiveAndEnabled
         {
-            get { return m_enabled && gameObject.activeInHierarchy; }
+            get { return gameObject.activeInHierarchy; }
         }
     }
 

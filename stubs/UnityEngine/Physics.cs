@@ -54,11 +54,6 @@ namespace UnityEngine
             m_collider = collider;
         }
 
-        public Collider collider
-        {
-            get { return m_collider; }
-        }
-
         public GameObject gameObject
         {
             get { return m_collider.gameObject; }
