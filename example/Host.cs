@@ -98,22 +98,22 @@ public class Host
         switch (words[0])
         {
             case "click":
-                return Click(rest);
+                return AndFrame(Click(rest));
             case "press":
                 Engine.PressButton(rest);
                 return rest + " is down in the next frame";
             case "touch":
                 string[] names = rest.Split(' ');
-                return names.Length == 2 ? Touch(names[0], names[1]) : "usage: touch A B";
+                return AndFrame(names.Length == 2 ? Touch(names[0], names[1]) : "usage: touch A B");
             case "send":
                 int split = rest.LastIndexOf(' ');
                 GameObject receiver = split < 0 ? null : GameObject.Find(rest.Substring(0, split));
                 if (receiver == null)
                 {
-                    return "usage: send NAME MESSAGE, with NAME an active object";
+                    return AndFrame("usage: send NAME MESSAGE, with NAME an active object");
                 }
                 receiver.SendMessage(rest.Substring(split + 1));
-                return "sent " + rest.Substring(split + 1) + " to " + receiver.name;
+                return AndFrame("sent " + rest.Substring(split + 1) + " to " + receiver.name);
             case "wait":
                 float seconds;
                 if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
@@ -135,6 +135,16 @@ public class Host
         {
             Engine.RunFrame();
         }
+    }
+
+    /// <summary>
+    /// Runs one frame after a click, touch or send, as a device's frames go on; returns what the
+    /// command said.
+    /// </summary>
+    private static string AndFrame(string said)
+    {
+        Engine.RunFrame();
+        return said;
     }
 
     private static string Click(string name)
@@ -223,6 +233,22 @@ public class Host
         if (player != null)
         {
             text.Append("\n  player at " + player.transform.position);
+        }
+        if (SceneManager.GetActiveScene().name == Tags.GAMEPLAY_SCENE)
+        {
+            text.Append("\n  active:");
+            string[] tags = { Tags.PLATFORM_TAG, Tags.MONSTER_TAG, Tags.HEALTH_TAG, Tags.SPACESHIP_TAG, Tags.PLAYER_BULLET_TAG, Tags.MONSTER_BULLET_TAG };
+            for (int i = 0; i < tags.Length; i++)
+            {
+                int count = 0;
+                foreach (Transform active in Object.FindObjectsOfType<Transform>())
+                {
+                    count += active.tag == tags[i] ? 1 : 0;
+                }
+                text.Append((i == 0 ? " " : ", ") + count + " " + tags[i]);
+            }
+            text.Append("\n  camera at " + GameObject.Find("Main Camera").transform.position + ", background offset "
+                + GameObject.Find(Tags.BACKGROUND_GAME_OBJ).GetComponent<MeshRenderer>().material.mainTextureOffset);
         }
         return text.ToString();
     }

@@ -54,7 +54,7 @@ public class GameplayTests : GameTest
         Assert.Equal(1, Active(Tags.SPACESHIP_TAG));
 
         int monsters = Active(Tags.MONSTER_TAG);
-        Run("touch Collector Monster", "wait 0.02");
+        Run("touch Collector Monster");
         Assert.Equal(monsters - 1, Active(Tags.MONSTER_TAG));
     }
 
@@ -132,7 +132,7 @@ public class GameplayTests : GameTest
         Assert.False(monster);
 
         Monster toucher = MonsterAhead(1f);
-        Run("touch Player Monster", "wait 0.02");
+        Run("touch Player Monster");
         Assert.False(toucher);
         Assert.Equal(2, Game.m_health);
     }
@@ -151,7 +151,7 @@ public class GameplayTests : GameTest
         Run("wait 4");
         Assert.False(bullet);
 
-        Run("press Fire1", "wait 0.04", "touch PlayerBullet Player", "wait 0.02");
+        Run("press Fire1", "wait 0.04", "touch PlayerBullet Player");
         Assert.Equal(0, Active(Tags.PLAYER_BULLET_TAG));
     }
 
@@ -161,7 +161,7 @@ public class GameplayTests : GameTest
         Start();
         Play();
         int pickups = Active(Tags.HEALTH_TAG);
-        Run("touch Player Health", "wait 0.02");
+        Run("touch Player Health");
         Assert.Equal(4, Game.m_health);
         Assert.Equal(pickups - 1, Active(Tags.HEALTH_TAG));
         Assert.Contains(Log, line => line.StartsWith("Sound: pickup plays at"));
@@ -172,7 +172,7 @@ public class GameplayTests : GameTest
     {
         Start();
         Play();
-        Run("touch Player Bounds", "wait 0.02");
+        Run("touch Player Bounds");
         Assert.Equal(2, Game.m_health);
         Assert.Null(Player);
         Assert.Null(Find(Tags.JUMP_BUTTON_OBJ));

@@ -116,32 +116,25 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void SignInCountsAPlayedGameAndFailureShowsTheWarningPopup()
+    public void SignInCountsAPlayedGamePerAccountRevealsTheNextTierAndFailureShowsTheWarningPopup()
     {
-        Start("ann");
-        Assert.Equal(1, PlayGamesPlatform.Instance.GetAchievement(PLAY_10).CurrentSteps);
-        Assert.Equal(1, PlayGamesPlatform.Instance.GetAchievement(PLAY_100).CurrentSteps);
-        Assert.Equal(1, PlayGamesPlatform.Instance.GetAchievement(PLAY_1000).CurrentSteps);
+        for (int run = 0; run < 10; run++)
+        {
+            Start("ann");
+        }
+        Assert.True(EASGamePlayServices.Instance.IsAchievementUnlocked(PLAY_10));
+        Assert.True(EASGamePlayServices.Instance.IsAchievementRevealed(PLAY_100));
+        Assert.Equal(10, PlayGamesPlatform.Instance.GetAchievement(PLAY_100).CurrentSteps);
+        Assert.False(EASGamePlayServices.Instance.IsAchievementRevealed(PLAY_1000));
         Assert.Null(Find("Warning Popup"));
+
+        Start("bob");
+        Assert.Equal(1, PlayGamesPlatform.Instance.GetAchievement(PLAY_10).CurrentSteps);
 
         Start();
         Assert.NotNull(Find("Warning Popup"));
         Run("click Close");
         Assert.Null(Find("Warning Popup"));
-    }
-
-    [Fact]
-    public void PlayCountTierIsRevealedOnlyOnceThePreviousOneIsUnlocked()
-    {
-        Start("ann");
-        EASGamePlayServices.Instance.ReportAchievementIncrement(PLAY_10, 7);
-        EASGamePlayServices.Instance.SignInCallback(true);
-        Assert.False(EASGamePlayServices.Instance.IsAchievementRevealed(PLAY_100));
-
-        EASGamePlayServices.Instance.SignInCallback(true);
-        Assert.True(EASGamePlayServices.Instance.IsAchievementUnlocked(PLAY_10));
-        Assert.True(EASGamePlayServices.Instance.IsAchievementRevealed(PLAY_100));
-        Assert.False(EASGamePlayServices.Instance.IsAchievementRevealed(PLAY_1000));
     }
 
     [Fact]

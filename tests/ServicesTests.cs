@@ -8,6 +8,7 @@ using Xunit;
 public class ServicesTests : GameTest
 {
     private const string PLAY_10 = "YOUR_ACHIEVEMENT_PLAY_10_GAMES_ID";
+    private const string PLAY_100 = "YOUR_ACHIEVEMENT_PLAY_100_GAMES_ID";
     private const string PLAY_1000 = "YOUR_ACHIEVEMENT_PLAY_1000_GAMES_ID";
 
     private readonly List<double> m_rewards = new List<double>();
@@ -117,12 +118,15 @@ public class ServicesTests : GameTest
         Assert.True(services.IsAchievementUnlocked(PLAY_10));
         services.UnlockAchievement(PLAY_1000);
         Assert.True(services.IsAchievementUnlocked(PLAY_1000));
-        services.RevealAchievement(PLAY_1000);
         Assert.True(services.IsAchievementRevealed(PLAY_1000));
+        services.RevealAchievement(PLAY_100);
+        Assert.True(services.IsAchievementRevealed(PLAY_100));
         services.LogScoreLeaderboard(500);
         services.LogLevelsLeaderboard(2);
         Assert.Equal(2, Count("Leaderboard update success: True"));
+        Start("ann");
         Run("click Leaderboards");
         Assert.Contains("Leaderboard YOUR_LEADERBOARD_SCORE_ID: ann 500", Log);
+        Assert.Contains("Leaderboard YOUR_LEADERBOARD_LEVEL_ID: ann 2", Log);
     }
 }

@@ -1,9 +1,11 @@
 // Stand-in for the Google Play Games plug-in, not the plug-in: one device's account signs in, and
 // the game's achievements and leaderboards are held here as the Play Console would hold them. The
-// host names the account (none by default) and registers the achievements and boards; the
-// leaderboard and achievement screens are printed to the log.
+// host names the account (none by default) and registers the achievements and boards; each
+// account's progress is kept in a text file in the data folder, as the service keeps it across
+// launches. The leaderboard and achievement screens are printed to the log.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -75,6 +77,10 @@ namespace GooglePlayGames
         public void Authenticate(Action<bool> callback, bool silent)
         {
             m_localUser.m_userName = DeviceAccount;
+            if (DeviceAccount != null)
+            {
+                Load();
+            }
             Log(DeviceAccount == null ? "no account on this device, sign-in failed" : "signed in as " + DeviceAccount);
             callback(DeviceAccount != null);
         }
@@ -110,6 +116,7 @@ namespace GooglePlayGames
             if (known)
             {
                 m_leaderboards[board] = Math.Max(m_leaderboards[board], score);
+                Save();
             }
             Call(callback, known);
         }
@@ -121,6 +128,8 @@ namespace GooglePlayGames
             {
                 achievement.CurrentSteps = Math.Min(achievement.CurrentSteps + steps, achievement.TotalSteps);
                 achievement.IsUnlocked |= achievement.CurrentSteps == achievement.TotalSteps;
+                achievement.IsRevealed |= achievement.IsUnlocked;
+                Save();
             }
             Call(callback, achievement != null);
         }
@@ -135,6 +144,8 @@ namespace GooglePlayGames
             {
                 achievement.CurrentSteps = Math.Max(achievement.CurrentSteps, (int)(Math.Min(progress, 100.0) / 100.0 * achievement.TotalSteps));
                 achievement.IsUnlocked |= progress >= 100.0;
+                achievement.IsRevealed |= achievement.IsUnlocked;
+                Save();
             }
             Call(callback, achievement != null);
         }
@@ -150,6 +161,7 @@ namespace GooglePlayGames
             if (achievement != null)
             {
                 achievement.IsRevealed = true;
+                Save();
             }
             Call(callback, achievement != null);
         }
@@ -161,6 +173,64 @@ namespace GooglePlayGames
         {
             Achievement achievement;
             return m_achievements.TryGetValue(id, out achievement) ? achievement : null;
+        }
+
+        /// <summary>
+        /// The signed-in account's progress file, or null when nobody is signed in.
+        /// </summary>
+        private string FilePath
+        {
+            get { return m_localUser.authenticated ? Path.Combine(Application.persistentDataPath, "PlayGames-" + m_localUser.userName + ".txt") : null; }
+        }
+
+        /// <summary>
+        /// Applies the account's saved progress over what the host registered; ids the console no
+        /// longer holds are skipped.
+        /// </summary>
+        private void Load()
+        {
+            if (!File.Exists(FilePath))
+            {
+                return;
+            }
+            foreach (string line in File.ReadAllLines(FilePath))
+            {
+                string[] words = line.Split(' ');
+                Achievement achievement = GetAchievement(words[1]);
+                if (words[0] == "achievement" && achievement != null)
+                {
+                    achievement.CurrentSteps = int.Parse(words[2]);
+                    achievement.IsRevealed = words[3] == "revealed";
+                    achievement.IsUnlocked = words[4] == "unlocked";
+                }
+                else if (words[0] == "leaderboard" && m_leaderboards.ContainsKey(words[1]))
+                {
+                    m_leaderboards[words[1]] = long.Parse(words[2]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes every achievement and board of the signed-in account; with nobody signed in
+        /// nothing is kept.
+        /// </summary>
+        private void Save()
+        {
+            if (FilePath == null)
+            {
+                return;
+            }
+            List<string> lines = new List<string>();
+            foreach (Achievement achievement in m_achievements.Values)
+            {
+                lines.Add("achievement " + achievement.Id + " " + achievement.CurrentSteps + " " + (achievement.IsRevealed ? "revealed" : "hidden")
+                    + " " + (achievement.IsUnlocked ? "unlocked" : "locked"));
+            }
+            foreach (KeyValuePair<string, long> board in m_leaderboards)
+            {
+                lines.Add("leaderboard " + board.Key + " " + board.Value);
+            }
+            File.WriteAllLines(FilePath, lines);
         }
 
         private static void Call(Action<bool> callback, bool success)

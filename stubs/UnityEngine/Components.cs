@@ -103,6 +103,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             m_bools[name] = value;
+            Debug.Log("Animator " + gameObject.name + ": " + name + " " + (value ? "true" : "false"));
         }
 
         public bool GetBool(string name)

@@ -19,6 +19,11 @@ namespace UnityEngine
         {
             return new Vector2(a.x - b.x, a.y - b.y);
         }
+
+        public override string ToString()
+        {
+            return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")";
+        }
     }
 
     public struct Vector3
