@@ -222,7 +222,8 @@ public class Host
             text.Append(button == null ? "\n  " + label.name + ": " + label.text
                 : "\n  [" + button.name + "] " + label.text + (button.interactable ? "" : " (disabled)"));
         }
-        foreach (Transform panel in Object.FindObjectsOfType<Transform>())
+        Transform[] actives = Object.FindObjectsOfType<Transform>();
+        foreach (Transform panel in actives)
         {
             if (panel.name.EndsWith("Panel") || panel.name.EndsWith("Popup") || panel.name.EndsWith("Dialog") || panel.name.StartsWith("Loading Screen"))
             {
@@ -241,7 +242,7 @@ public class Host
             for (int i = 0; i < tags.Length; i++)
             {
                 int count = 0;
-                foreach (Transform active in Object.FindObjectsOfType<Transform>())
+                foreach (Transform active in actives)
                 {
                     count += active.tag == tags[i] ? 1 : 0;
                 }
