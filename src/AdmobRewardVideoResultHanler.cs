@@ -30,11 +30,14 @@ public class AdmobRewardVideoResultHanler : DoOnMainThread
     /// </summary>
     public void UpdateEarnedHealth(double amount)
     {
-        ExecuteOnMainThread.Enqueue(() =>
+        lock (ExecuteOnMainThread)
         {
-            StartCoroutine(PushHealthUpdateToTheMainThread(amount));
-            return;
-        });
+            ExecuteOnMainThread.Enqueue(() =>
+            {
+                StartCoroutine(PushHealthUpdateToTheMainThread(amount));
+                return;
+            });
+        }
     }
 
     #endregion

@@ -9,15 +9,18 @@ public class DoOnMainThread : MonoBehaviour
 {
     /// <summary>
     /// Shared by every subclass. Whichever active instance updates first drains it, so each action
-    /// runs once on the main thread.
+    /// runs once on the main thread. Other threads enqueue, so every use locks the queue.
     /// </summary>
     public static readonly Queue<System.Action> ExecuteOnMainThread = new Queue<System.Action>();
 
     public void Update()
     {
-        while (ExecuteOnMainThread.Count > 0)
+        lock (ExecuteOnMainThread)
         {
-            ExecuteOnMainThread.Dequeue().Invoke();
+            while (ExecuteOnMainThread.Count > 0)
+            {
+                ExecuteOnMainThread.Dequeue().Invoke();
+            }
         }
     }
 }

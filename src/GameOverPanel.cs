@@ -68,13 +68,10 @@ public class GameOverPanel : MonoBehaviour {
                         if(m_prevLifeCount < GameManager.Instance.m_health) {
 
                         m_messageText.text = "YOU EARNED " + (GameManager.Instance.m_health - m_prevLifeCount) + " EXTRA LIVES";
-                        // Rebases the baseline so a second change event does not report the same
-                        // lives again.
-                        m_prevLifeCount = GameManager.Instance.m_health;
 
                 } else {
 
-                        // Also shown for any data change that does not raise health.
+                        // Shown while health has not risen since the reward dialog opened.
                         m_messageText.text = "SORRY, NOTHING EARNED. TRY AGAIN!";
                         }
                 } else {

@@ -123,11 +123,11 @@ public class LevelGeneratorPooling : MonoBehaviour {
                 float step = i > 0 ? m_platformsStep : 0;
                 platformPosition = new Vector3(step + m_platformLastPositionX, platformPositionY, 0f);
                 // i + j can pass the array end on the last block; SetPlatform skips out-of-range
-                // indices.
+                // indices, and nothing is spawned there.
                 SetPlatform(i + j, platformPosition);
 
                 // Strictly greater, so items begin from index 7 onward.
-                if (i > LVL_BEGINING_FIRST_N_PLATFORMS_WITHOUT_ITEMS) {
+                if (i > LVL_BEGINING_FIRST_N_PLATFORMS_WITHOUT_ITEMS && i + j < m_platformArray.Length) {
                     SpawnCollectableAndMonster(platformPosition);
                 }
             }

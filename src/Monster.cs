@@ -30,6 +30,7 @@ public class Monster : MonoBehaviour {
         private float m_movementSpeed;
         
         private bool m_isPlayerInRange;
+        private bool m_died;
         private Transform m_playerTransform;
     private Animation m_anim;
 
@@ -148,7 +149,7 @@ public class Monster : MonoBehaviour {
         void OnTriggerEnter(Collider other) {
 
                 // Any player bullet kills in one hit and awards the fixed 100 points.
-                if(other.tag == Tags.PLAYER_BULLET_TAG) {
+                if(other.tag == Tags.PLAYER_BULLET_TAG && !m_died) {
 
                         // Player destroyed monster
                         GameManager.Instance.OnPlayerShotMonster(m_scoreForMyHead);
@@ -160,6 +161,12 @@ public class Monster : MonoBehaviour {
 
         // Monster destroyed, play dieing sound and effect, and destroy monster
         void MonsterDied() {
+
+                // Destroy waits for the frame's end, so a second hit in the same step is ignored.
+                if(m_died) {
+                        return;
+                }
+                m_died = true;
 
                 // Play clip at camera position
                 Vector3 deathPosition = transform.position;

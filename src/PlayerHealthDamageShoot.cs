@@ -35,7 +35,8 @@ public class PlayerHealthDamageShoot : MonoBehaviour {
         private Coroutine m_reloadCoroutine;
 
         /// <summary>
-        /// Set in Update and consumed in FixedUpdate so a press between physics steps is not lost.
+        /// Set by Fire1 in Update or by the Shoot button and consumed in FixedUpdate, so a press
+        /// between physics steps is not lost and a tap that is both fires once.
         /// </summary>
         private bool m_shotButtonPressed;
 
@@ -50,7 +51,7 @@ public class PlayerHealthDamageShoot : MonoBehaviour {
                         // Clears earlier listeners so a respawned player does not leave a stale
                         // handler firing twice.
                         m_shootButton.onClick.RemoveAllListeners();
-                        m_shootButton.onClick.AddListener(() => {DoShoot();} );
+                        m_shootButton.onClick.AddListener(() => {m_shotButtonPressed = true;} );
                         // Stays disabled until the game-started event.
                         m_shootButton.interactable = false;
                 }

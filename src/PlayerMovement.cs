@@ -135,14 +135,13 @@ public class PlayerMovement : MonoBehaviour {
 
                         m_canDoubleJump = false;
 
-                        // AddForce in the default force mode, so the impulse depends on the
-                        // physics step and the body's mass.
-                        m_body.AddForce(new Vector3(0, m_secondJumpPower, 0));
+                        // An impulse, so the jump does not depend on the physics step.
+                        m_body.AddForce(new Vector3(0, m_secondJumpPower, 0), ForceMode.Impulse);
 
                 } else if (m_isGrounded) {
 
                         // Jump
-                        m_body.AddForce(new Vector3(0, m_jumpPower, 0));
+                        m_body.AddForce(new Vector3(0, m_jumpPower, 0), ForceMode.Impulse);
 
                         // Play jump animation
                         m_playerAnim.DidJump();

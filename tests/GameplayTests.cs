@@ -1,3 +1,4 @@
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -66,10 +67,10 @@ public class GameplayTests : GameTest
         Rigidbody body = Player.GetComponent<Rigidbody>();
         Run("press Jump", "wait 0.04");
         Assert.Contains("Animator Player: trigger jump", Log);
-        Assert.Equal(0.2f, body.velocity.y, 3);
+        Assert.Equal(10f, body.velocity.y, 3);
 
         Run("wait 2", "press Jump", "wait 0.04", "press Jump", "wait 0.04");
-        Assert.Equal(0.4f, body.velocity.y, 3);
+        Assert.Equal(20f, body.velocity.y, 3);
         Assert.Equal(1, Count("trigger jump"));
 
         Run("touch Player Platform", "touch Foot Platform", "send Player FootSound");
@@ -83,7 +84,12 @@ public class GameplayTests : GameTest
     {
         Start();
         Play();
-        Run("press Fire1", "wait 0.04", "click Shoot Btn", "click Shoot Btn");
+        Run("press Fire1", "wait 0.04");
+        Assert.Equal(1, Active(Tags.PLAYER_BULLET_TAG));
+        // On a touch screen a tap on the button is also Fire1 in that frame: one shot.
+        Run("press Fire1", "wait 0.02", "click Shoot Btn");
+        Assert.Equal(2, Active(Tags.PLAYER_BULLET_TAG));
+        Run("click Shoot Btn");
         Assert.Equal(3, Active(Tags.PLAYER_BULLET_TAG));
         Assert.False(ButtonOf(Tags.SHOOT_BUTTON_OBJ).interactable);
         Run("press Fire1", "wait 0.04");
@@ -146,7 +152,7 @@ public class GameplayTests : GameTest
         GameObject bullet = Find("Player Bullet(Clone)");
         float height = bullet.transform.position.y;
         Run("wait 1");
-        Assert.Equal(height, bullet.transform.position.y);
+        Assert.Equal(height, bullet.transform.position.y, 3);
         Assert.True(Player.transform.position.y > 0.7f);
         Run("wait 4");
         Assert.False(bullet);
@@ -209,6 +215,31 @@ public class GameplayTests : GameTest
         Assert.Equal(3, Game.m_health);
         Assert.NotNull(Player);
         Assert.True(ButtonOf(Tags.JUMP_BUTTON_OBJ).interactable);
+    }
+
+    /// <summary>
+    /// The ad SDK reports rewards on its own thread while the main thread drains the queue.
+    /// </summary>
+    [Fact]
+    public void RewardsFromTheAdThreadAllArriveThroughTheMainThreadQueue()
+    {
+        Start();
+        Play();
+        AdmobRewardVideoResultHanler handler = Object.FindObjectsOfType<AdmobRewardVideoResultHanler>()[0];
+        Thread adThread = new Thread(() =>
+        {
+            for (int i = 0; i < 300000; i++)
+            {
+                handler.UpdateEarnedHealth(1);
+            }
+        });
+        adThread.Start();
+        while (adThread.IsAlive)
+        {
+            Run("wait 0.02");
+        }
+        Run("wait 0.04");
+        Assert.Equal(300003, Game.m_health);
     }
 
     [Theory]

@@ -6,17 +6,24 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum ForceMode
+    {
+        Force,
+        Impulse
+    }
+
     public class Rigidbody : Component
     {
         public float mass = 1f;
         public Vector3 velocity;
 
         /// <summary>
-        /// A force over one fixed step: velocity grows by force / mass * fixedDeltaTime.
+        /// Force acts over one fixed step: velocity grows by force / mass * fixedDeltaTime. Impulse
+        /// acts at once: velocity grows by force / mass.
         /// </summary>
-        public void AddForce(Vector3 force)
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            velocity = velocity + force * (Time.fixedDeltaTime / mass);
+            velocity = velocity + force * ((mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime) / mass);
         }
     }
 
