@@ -29,8 +29,7 @@ public class GameOverPanel : MonoBehaviour {
 
         void Update() {
         
-                // Relabels the home button every frame while lives remain; it is never switched
-                // back here when health is zero.
+                // Relabels the home button every frame: RESUME while lives remain, else MAIN MENU.
                 if(GameManager.Instance.m_health > 0) {
 
                         // If there is some lifes then user can continue, otherwise it should return to main menu
@@ -41,6 +40,9 @@ public class GameOverPanel : MonoBehaviour {
                         } else {
                                 Debug.LogWarning("You need set m_homeButtonText in editor!");
                         }
+                } else if(m_homeButtonText) {
+
+                        m_homeButtonText.text = "MAIN MENU";
                 }
 
         }
