@@ -18,7 +18,7 @@ public class AdmobInterstitialManager : MonoBehaviour
     /// Adds the interstitial component and stores its unit id; the ad object itself is created in
     /// Start.
     /// </summary>
-    public static AdmobInterstitialManager CreateBannerManager(GameObject where, string adUnitId)
+    public static AdmobInterstitialManager CreateInterstitialManager(GameObject where, string adUnitId)
     {
         var interstitial = where.AddComponent<AdmobInterstitialManager>();
         interstitial.m_adUnitId = adUnitId;
@@ -32,7 +32,7 @@ public class AdmobInterstitialManager : MonoBehaviour
     private void Start()
     {
         m_interstitial = new InterstitialAd(m_adUnitId);
-        RegisterBannerHandlers();
+        RegisterInterstitialHandlers();
         RequestInterstitial();
     }
 
@@ -42,12 +42,12 @@ public class AdmobInterstitialManager : MonoBehaviour
 
     private void OnEnable()
     {
-        RegisterBannerHandlers();
+        RegisterInterstitialHandlers();
     }
 
     private void OnDisable()
     {
-        UnRegisterBannerHandlers();
+        UnRegisterInterstitialHandlers();
     }
 
     private void OnDestroy()
@@ -59,7 +59,7 @@ public class AdmobInterstitialManager : MonoBehaviour
         }
     }
 
-    private void RegisterBannerHandlers()
+    private void RegisterInterstitialHandlers()
     {
         if (m_interstitial != null)
         {
@@ -69,7 +69,7 @@ public class AdmobInterstitialManager : MonoBehaviour
         }
     }
 
-    private void UnRegisterBannerHandlers()
+    private void UnRegisterInterstitialHandlers()
     {
         if (m_interstitial != null)
         {

@@ -66,20 +66,17 @@ public class AdmobManager : MonoBehaviour
 
     private void CreateRewardVideoManager()
     {
-        string id = m_rewardVideoIdAndroid;
-        RewardVideoManager = global::RewardVideoManager.CreateRewardVideoManager(this.gameObject, id);
+        RewardVideoManager = global::RewardVideoManager.CreateRewardVideoManager(this.gameObject, m_rewardVideoIdAndroid);
     }
 
     private void CreateBannerManager()
     {
-        string id = m_bannerIdAndroid;
-        BannerManager = AdmobBannerManager.CreateBannerManager(this.gameObject, id, m_showBannerAfterInit);
+        BannerManager = AdmobBannerManager.CreateBannerManager(this.gameObject, m_bannerIdAndroid, m_showBannerAfterInit);
     }
 
     private void CreateInterstitialManager()
     {
-        string id = m_interstitialIdAndroid;
-        InterstitialManager = AdmobInterstitialManager.CreateBannerManager(this.gameObject, id);
+        InterstitialManager = AdmobInterstitialManager.CreateInterstitialManager(this.gameObject, m_interstitialIdAndroid);
     }
 
     #endregion
