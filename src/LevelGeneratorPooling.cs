@@ -226,7 +226,7 @@ public class LevelGeneratorPooling : MonoBehaviour {
     //Spawn spaceship on last platform 
     private void SpawnSpaceship(Vector3 platformPosition) {
         if (m_spaceShipPrefab != null) {
-            Instantiate(m_spaceShipPrefab, platformPosition + new Vector3(0f, 0, 0), Quaternion.identity);
+            Instantiate(m_spaceShipPrefab, platformPosition, Quaternion.identity);
         }
     }
 
@@ -236,20 +236,20 @@ public class LevelGeneratorPooling : MonoBehaviour {
     private void SpawnCollectableAndMonster(Vector3 position) {
         // Monster existance
         bool hasMonster = false;
-        if (UnityEngine.Random.Range(0f, 1f) < m_chanceForMonsterExistens) {
+        if (Random.Range(0f, 1f) < m_chanceForMonsterExistens) {
             // Spawn monster at random point at platform X position
-            Vector3 position2 = new Vector3((position.x - Random.Range(1, 4)), position.y + 0.1f, 0f);
-            Transform monster = Instantiate(m_monsterPrefab, position2, Quaternion.Euler(0f, -90f, 0f));
+            Vector3 monsterPosition = new Vector3((position.x - Random.Range(1, 4)), position.y + 0.1f, 0f);
+            Transform monster = Instantiate(m_monsterPrefab, monsterPosition, Quaternion.Euler(0f, -90f, 0f));
             monster.SetParent(m_monsterParent);
 
             hasMonster = true;
         }
 
         // Health Collectable existance
-        if (UnityEngine.Random.Range(0f, 1f) < m_chanceForHealthExistance && !hasMonster) {
+        if (Random.Range(0f, 1f) < m_chanceForHealthExistance && !hasMonster) {
             // Shifted back 0 to 5 units and raised between the min and max heights.
-            Vector3 position3 = new Vector3((position.x - Random.Range(0, 6)), position.y + Random.Range(m_HealthCollectableMinY, m_HealthCollectableMaxY), 0f);
-            Transform healthCollectable = Instantiate(m_healthCollectablePrefab, position3, Quaternion.identity);
+            Vector3 healthPosition = new Vector3((position.x - Random.Range(0, 6)), position.y + Random.Range(m_HealthCollectableMinY, m_HealthCollectableMaxY), 0f);
+            Transform healthCollectable = Instantiate(m_healthCollectablePrefab, healthPosition, Quaternion.identity);
             healthCollectable.SetParent(m_healthCollectableParent);
         }
     }

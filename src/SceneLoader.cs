@@ -49,7 +49,7 @@ public class SceneLoader : MonoBehaviour
         // The prefab must carry a LoadingScreen component or this throws after the in-progress
         // flag is already set.
         m_loadingText = m_loadingScreenInstance.GetComponent<LoadingScreen>().GetLoadingText();
-        if (UnityEngine.Random.value <= BANNER_SHOW_PROBABILITY)
+        if (Random.value <= BANNER_SHOW_PROBABILITY)
         {
             AdmobManager.Instance.BannerManager.ShowBannerAd(true);
         }
