@@ -51,12 +51,9 @@ public class PlayerMovement : MonoBehaviour {
 
         //Condition if player can move and if he jumped
         private bool m_canMove;
-        private bool m_jumpKeyPresssed;
+        private bool m_jumpKeyPressed;
 
-        /// <summary>
-        /// Seconds, not milliseconds, despite the name.
-        /// </summary>
-        private const float DELAY_IN_JUMP_START_MS = 0.2f;
+        private const float DELAY_IN_JUMP_START_SECONDS = 0.2f;
 
         // Use this for initialization
         void Awake() {
@@ -96,7 +93,7 @@ public class PlayerMovement : MonoBehaviour {
 
                 // Attempt to jump on PC - if key is pressed, tell FixedUpdate about that - do it in Update because of precision
                 if(m_canMove && Input.GetButtonDown("Jump")) {
-                        m_jumpKeyPresssed = true;
+                        m_jumpKeyPressed = true;
                 }
 
                 // Ground state is sampled every frame, so a jump read in FixedUpdate uses the
@@ -109,9 +106,9 @@ public class PlayerMovement : MonoBehaviour {
     
                 PlayerMove();
 
-                if(m_canMove && m_jumpKeyPresssed) {
+                if(m_canMove && m_jumpKeyPressed) {
 
-                        m_jumpKeyPresssed = false;
+                        m_jumpKeyPressed = false;
                         PlayerJump();
                 }
         }
@@ -119,7 +116,7 @@ public class PlayerMovement : MonoBehaviour {
         // Called by Jump button, control will handle in FishedUpdate because of precision
         public void IWannaJump() {
 
-                m_jumpKeyPresssed = true;
+                m_jumpKeyPressed = true;
         }
 
         public void SetCanMove(bool val) {
@@ -156,7 +153,7 @@ public class PlayerMovement : MonoBehaviour {
 
         IEnumerator JumpCondDelay() {
 
-                yield return new WaitForSeconds(DELAY_IN_JUMP_START_MS);
+                yield return new WaitForSeconds(DELAY_IN_JUMP_START_SECONDS);
 
                 m_playerJumped = true;
         }

@@ -24,9 +24,9 @@ public class RandomAnimations : MonoBehaviour {
 
                         if(m_animator != null) {
 
-                                // Random.Range with ints excludes the upper bound, so the index is
-                                // 0 or 1; the 2 must match the array length.
-                                string animToPlay =m_extraAnim[Random.Range(0, 2)];
+                                // Random.Range with ints excludes the upper bound, so every index
+                                // of the array can be drawn.
+                                string animToPlay =m_extraAnim[Random.Range(0, m_extraAnim.Length)];
                                 m_animator.SetTrigger(animToPlay);
                         }
 
