@@ -50,12 +50,12 @@ public class EASGamePlayServices : MonoBehaviour {
         GooglePlayGames.PlayGamesPlatform.InitializeInstance(config);
 
         GooglePlayGames.PlayGamesPlatform.Activate();
-        LoginIn();
+        LogIn();
     }
 
     #endregion
 
-    private void LoginIn()
+    private void LogIn()
     {
         if( !GooglePlayGames.PlayGamesPlatform.Instance.localUser.authenticated )
         {
@@ -73,9 +73,9 @@ public class EASGamePlayServices : MonoBehaviour {
 	/// <summary>
 	/// Read only when a sign-in failure arrives, so it has effect only if set before that result.
 	/// </summary>
-	public void SetLoginFailCallback(System.Action clbck)
+	public void SetLoginFailCallback(System.Action callback)
 	{
-        m_loginFailCallback = clbck;
+        m_loginFailCallback = callback;
 	}
     private static void LogOut()
     {
@@ -118,9 +118,9 @@ public class EASGamePlayServices : MonoBehaviour {
     /// <summary>
     /// Once the 10-game achievement is unlocked, the 100-game one is revealed.
     /// </summary>
-    private void OnAReport10Games(bool sucess)
+    private void OnAReport10Games(bool success)
     {
-        if (sucess && IsAchievementUnlocked("YOUR_ACHIEVEMENT_PLAY_10_GAMES_ID"))
+        if (success && IsAchievementUnlocked("YOUR_ACHIEVEMENT_PLAY_10_GAMES_ID"))
         {
             RevealAchievement("YOUR_ACHIEVEMENT_PLAY_100_GAMES_ID");
         }
@@ -129,9 +129,9 @@ public class EASGamePlayServices : MonoBehaviour {
     /// <summary>
     /// Once the 100-game achievement is unlocked, the 1000-game one is revealed.
     /// </summary>
-    private void OnAReport100Games(bool sucess)
+    private void OnAReport100Games(bool success)
     {
-        if (sucess && IsAchievementUnlocked("YOUR_ACHIEVEMENT_PLAY_100_GAMES_ID"))
+        if (success && IsAchievementUnlocked("YOUR_ACHIEVEMENT_PLAY_100_GAMES_ID"))
         {
             RevealAchievement("YOUR_ACHIEVEMENT_PLAY_1000_GAMES_ID");
         }
