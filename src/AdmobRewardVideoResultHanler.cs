@@ -35,7 +35,6 @@ public class AdmobRewardVideoResultHanler : DoOnMainThread
             ExecuteOnMainThread.Enqueue(() =>
             {
                 StartCoroutine(PushHealthUpdateToTheMainThread(amount));
-                return;
             });
         }
     }

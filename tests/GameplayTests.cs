@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 10-21: the gameplay scene.
+/// The gameplay scene.
 /// </summary>
 public class GameplayTests : GameTest
 {

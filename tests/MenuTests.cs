@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-9: the start and the main menu.
+/// The start and the main menu.
 /// </summary>
 public class MenuTests : GameTest
 {

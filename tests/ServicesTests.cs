@@ -3,7 +3,7 @@ using GooglePlayGames;
 using Xunit;
 
 /// <summary>
-/// Jobs 22-25: ads and Play Games through the SDK stand-ins.
+/// Ads and Play Games through the SDK stand-ins.
 /// </summary>
 public class ServicesTests : GameTest
 {
