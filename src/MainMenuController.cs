@@ -157,11 +157,11 @@ public class MainMenuController : MonoBehaviour
     public void OnGraphicsQualityButtonClick()
     {
         string buttonName = EventSystem.current.currentSelectedGameObject.name;
-        string[] strings = QualitySettings.names;
+        string[] qualityNames = QualitySettings.names;
 
-        for (int i = 0; i < strings.Length; ++i)
+        for (int i = 0; i < qualityNames.Length; ++i)
         {
-            if (strings[i].Equals(buttonName, System.StringComparison.OrdinalIgnoreCase))
+            if (qualityNames[i].Equals(buttonName, System.StringComparison.OrdinalIgnoreCase))
             {
                 QualitySettings.SetQualityLevel(i, true);
                 break;
